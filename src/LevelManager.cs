@@ -917,6 +917,7 @@ public class LevelManager : MonoBehaviour {
     public void NextLevelSurvival()
     {
         currentLevel++;
+        ShipManager.instance.testCurrentLevel++;
         ShipManager.instance.GenerateLevel(currentLevel);
         joysticks.SetActive(true);
         pauseButton.GetComponent<BoxCollider>().enabled = true;
@@ -1192,11 +1193,13 @@ public class LevelManager : MonoBehaviour {
                     PlayerStats.instance.GetComponent<DualJoystickMovement>().rightLeftJoystick.enabled = false;
                     PlayerStats.instance.GetComponent<DualJoystickMovement>().upDownJoystick.enabled = false;
                     PlayerStats.instance.GetComponent<DualJoystickMovement>().enabled = false;
+                    PlayerStats.instance.GetComponent<SingleJoystickMovement>().enabled = true;
                     break;
                 }
 
             case Controll.dualJoystick:
                 {
+                    PlayerStats.instance.GetComponent<SingleJoystickMovement>().enabled = false;
                     PlayerStats.instance.GetComponent<DualJoystickMovement>().enabled = true;
                     PlayerStats.instance.GetComponent<DualJoystickMovement>().rightLeftJoystick.enabled = true;
                     PlayerStats.instance.GetComponent<DualJoystickMovement>().upDownJoystick.enabled = true;

@@ -150,13 +150,13 @@ public class LevelUnlocker : MonoBehaviour {
 	}
 	
 	public void LevelFinished(int level, GameType.Dificulty dificulty){
-		if(level == 1){
+		if(level <= 1){
 			return;
 		}
 		
-		// Classic mode opens a run of indices ending at level - 1. The run is 4 long on easy, 3 on
+		// The demo opens a run of indices ending at level - 1. The run is 4 long on easy, 3 on
 		// medium and 2 on hard. Example: easy level 8 opens indices 4 to 7.
-		if(GameType.instance.currentGameVersion == GameType.CURRENT_GAME_VERSIONS.classic_game){
+		if(GameType.instance.currentGameVersion == GameType.GameVersion.demo){
 			switch(dificulty){
 				case GameType.Dificulty.easy:
 					for(int i = level - 4; i < level; i++){
@@ -181,16 +181,16 @@ public class LevelUnlocker : MonoBehaviour {
 		else{
 			switch(dificulty){
 				case GameType.Dificulty.easy:
-					// Other modes open only the single index equal to level.
-					easyLevels[level] = true;
+					// The full version opens only the level itself, at index level - 1.
+					easyLevels[level - 1] = true;
 					break;
 				
 				case GameType.Dificulty.medium:
-					mediumLevels[level] = true;
+					mediumLevels[level - 1] = true;
 					break;
 				
 				case GameType.Dificulty.hard:
-					hardLevels[level] = true;
+					hardLevels[level - 1] = true;
 					break;
 			}
 		}

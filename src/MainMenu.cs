@@ -47,6 +47,8 @@ public class MainMenu : MonoBehaviour
 		// Other scripts reach the menu through this static field, so it points at the last
 		// MainMenu to run Awake.
 		instance = this;
+		// A game over or the campaign's end stops time before coming back here.
+		Time.timeScale = 1.0f;
 		loading = false;
 		async = new AsyncOperation ();
 
@@ -61,7 +63,7 @@ public class MainMenu : MonoBehaviour
 	public void SetGameTitle ()
 	{
 		// The lite version shows the free title and the buy button. The full version hides both.
-		if (GameType.instance.currentGameVersion == GameType.GameVersion.lite) {
+		if (GameType.instance.currentGameVersion == GameType.GameVersion.demo) {
 			gameTitleFull.SetActive (false);
 			gameTitleFree.SetActive (true);
 			buyGameObject.SetActive (true);
@@ -133,7 +135,7 @@ public class MainMenu : MonoBehaviour
 	{
 		// In the lite version, survival needs the "survival" key. Without it, the info label fades
 		// in and out instead. Survival always runs on hard.
-		if (GameType.instance.currentGameVersion == GameType.GameVersion.lite) {
+		if (GameType.instance.currentGameVersion == GameType.GameVersion.demo) {
 			if (PlayerPrefs.HasKey ("survival")) {
 				GameType.instance.gameType = GameType.GamePlayType.survival;
 				GameType.instance.gameDificulty = GameType.Dificulty.hard;
@@ -178,7 +180,7 @@ public class MainMenu : MonoBehaviour
 
 			welcomeBack.SetActive (false);
 			mainMenu.SetActive (true);
-			if (GameType.instance.currentGameVersion == GameType.GameVersion.lite) {
+			if (GameType.instance.currentGameVersion == GameType.GameVersion.demo) {
 				gameTitleFree.SetActive (true);
 				buyGameObject.SetActive (true);
 			} else {
@@ -194,7 +196,7 @@ public class MainMenu : MonoBehaviour
 		mainMenu.SetActive (true);
 		// Dismissing the welcome screen grants one gem.
 		gemManager.ModifyGemValue (1);
-		if (GameType.instance.currentGameVersion == GameType.GameVersion.lite) {
+		if (GameType.instance.currentGameVersion == GameType.GameVersion.demo) {
 			gameTitleFree.SetActive (true);
 
 		} else {
