@@ -254,10 +254,11 @@ public class GameTests : Play {
 	public void The_campaign_ends_at_level_29_with_gems_and_survival_unlocked () {
 		Game(29, GameType.Dificulty.easy, GameType.GameVersion.full);
 		Assert.True(LevelUnlocker.instance.IsLevelAvaible(28, GameType.Dificulty.easy));
+		PlayerPrefs.SetInt("currency", Consts.maxLillies - 2);
 		Run("key L");
 		Assert.True(Shown("GameFinished"));
 		Assert.Equal(0, Time.timeScale);
-		Assert.Equal(Consts.startingCurrency + Consts.easyCampaignFinished, Gems);
+		Assert.Equal(Consts.maxLillies, Gems);
 		Assert.Equal(1, PlayerPrefs.GetInt("survival"));
 		Assert.Empty(Host.Errors);
 	}

@@ -16,7 +16,10 @@ public class MenuTests : Play {
 		Run("click MainMenu ShowGameTypes");
 		Assert.True(Shown("GameTypes") && Shown("BackButton"));
 		Assert.False(Shown("MenuButtons"));
-		Run("click MainMenu CampaignClick", "click MainMenu MediumDificulty");
+		Run("click MainMenu CampaignClick");
+		Assert.True(Shown("Dificulties"));
+		Assert.False(Shown("GameTypes"));
+		Run("click MainMenu MediumDificulty");
 		Assert.True(Shown("Levels"));
 		Assert.Equal(GameType.Dificulty.medium, GameType.instance.gameDificulty);
 		Run("click MainMenu BackToMenu");
