@@ -7,7 +7,7 @@ public class Gesture {
 }
 
 public static class EasyTouch {
-	public enum SwipeType { None, Left, Right, Up, Down }
+	public enum SwipeType { Left, Right }
 
 	public delegate void SwipeEndHandler (Gesture gesture);
 	public static event SwipeEndHandler On_SwipeEnd;
@@ -36,7 +36,7 @@ public static class EasyTouch {
 }
 
 public class EasyJoystick : MonoBehaviour {
-	public enum JoystickAnchor { None, UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum JoystickAnchor { LowerLeft, LowerRight }
 
 	internal static Vector2 stick;
 

@@ -24,7 +24,6 @@ namespace UnityEngine {
 	public class AudioClip : Object {}
 
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
 		public float volume = 1f;
 
 		public void Play () {}

@@ -16,7 +16,7 @@ namespace UnityEngine {
 		public static float timeScale = 1f;
 	}
 
-	public enum KeyCode { None, A, J, K, L, T }
+	public enum KeyCode { A, J, K, L, T }
 
 	public static class Input {
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
