@@ -113,14 +113,13 @@ public class Commands {
 		if (widget != null && !widget.enabled) {
 			return;
 		}
-		output.WriteLine(indent + go.name + Describe(go));
+		output.WriteLine(indent + go.name + Describe(go, widget));
 		for (int i = 0; i < t.childCount; i++) {
 			Show(t.GetChild(i).gameObject, indent + "  ");
 		}
 	}
 
-	static string Describe (GameObject go) {
-		UIWidget widget = go.GetComponent<UIWidget>();
+	static string Describe (GameObject go, UIWidget widget) {
 		if (go.GetComponent<UIInput>() != null) {
 			return " input=\"" + go.GetComponent<UIInput>().value + "\"";
 		}
