@@ -6,8 +6,9 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The text commands that stand for a player's touches: click, press, type, stick, swipe, key,
-/// wait, show and inspect. A wrong command or name gets a one-line error and the run goes on.
+/// The text commands that stand for a player's touches: click, press, type, slide, toggle, stick,
+/// swipe, key, wait, show and inspect. A wrong command or name gets a one-line error and the run
+/// goes on.
 /// </summary>
 public class Commands {
 
@@ -38,6 +39,12 @@ public class Commands {
 				break;
 			case "type":
 				Find(words[1]).GetComponent<UIInput>().value = string.Join(" ", words, 2, words.Length - 2);
+				break;
+			case "slide":
+				Find(words[1]).GetComponent<UISlider>().value = Math.Clamp(Number(words[2]), 0f, 1f);
+				break;
+			case "toggle":
+				Find(words[1]).GetComponent<UIToggle>().value ^= true;
 				break;
 			case "stick":
 				Host.Stick(Number(words[1]), Number(words[2]));
@@ -151,7 +158,7 @@ public class Commands {
 					continue;
 				}
 				object value = m is FieldInfo f ? f.GetValue(c) : m is PropertyInfo p && p.GetIndexParameters().Length == 0 && p.CanRead ? p.GetValue(c) : m;
-				if (value != m) {
+				if (value != (object)m) {
 					output.WriteLine("  " + m.Name + " = " + Text(value));
 				}
 			}

@@ -99,7 +99,7 @@ public static class Scenes {
 			Label(row, "Rank", string.Empty);
 			Label(row, "Score", string.Empty);
 		}
-		GameObject noHighScores = Label(ui, "NoHighScores", "No high scores yet", false).gameObject;
+		GameObject noHighScores = Label(highscoresPanel, "NoHighScores", "No high scores yet", false).gameObject;
 		GameObject backButton = Child(ui, "BackButton", false);
 		GameObject logo = Child(ui, "Logo");
 		GameObject loadingScreen = Child(ui, "LoadingScreen", false);

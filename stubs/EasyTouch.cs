@@ -46,9 +46,9 @@ public class EasyJoystick : MonoBehaviour {
 	public float ZoneRadius = 100f;
 
 	/// <summary>
-	/// The stick's position times speed; zero while the joystick is disabled.
+	/// The stick's position times speed; zero while the joystick is disabled or its object hidden.
 	/// </summary>
 	public Vector2 JoystickValue {
-		get { return enabled ? new Vector2(stick.x * speed.x, stick.y * speed.y) : Vector2.zero; }
+		get { return enabled && gameObject.activeInHierarchy ? new Vector2(stick.x * speed.x, stick.y * speed.y) : Vector2.zero; }
 	}
 }

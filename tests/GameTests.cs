@@ -134,6 +134,9 @@ public class GameTests : Play {
 		float x = Player.transform.position.x;
 		Run("stick -1 0", "wait 0.5");
 		Assert.Equal(x - 6.5f, Player.transform.position.x, 1);
+		Run("click LevelManager PauseGame", "wait 0.5");
+		Assert.Equal(x - 6.5f, Player.transform.position.x, 1);
+		Run("click LevelManager PauseGame");
 		Run("stick 0 0", "click LevelManager ChangeControll");
 		Assert.False(Get<SingleJoystickMovement>("Player").enabled);
 		Assert.True(Get<DualJoystickMovement>("Player").enabled);
@@ -335,8 +338,7 @@ public class GameTests : Play {
 		Assert.False(Shown("Joysticks"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(Vector2.zero, Level.rightLeftJoystick.speed);
-		Run("click LevelManager Options", "click LevelManager Audio");
-		Get<UISlider>("MusicSlider").value = 0.4f;
+		Run("click LevelManager Options", "click LevelManager Audio", "slide MusicSlider 0.4");
 		Wait(0);
 		Run("click LevelManager BackToOptionsMenu");
 		Assert.Equal(0.4f, PlayerPrefs.GetFloat("musicVolume"));
@@ -401,8 +403,7 @@ public class GameTests : Play {
 	public void Recording_runs_per_level_pauses_with_the_game_and_keeps_the_clip_details () {
 		Game();
 		Run("click LevelManager PauseGame", "click LevelManager RecordingMenu");
-		Get<UIToggle>("Toggle1").value = true;
-		Run("click LevelManager EnabledRecordingClick", "click LevelManager RecordingInfoMenu");
+		Run("toggle Toggle1", "click LevelManager EnabledRecordingClick", "click LevelManager RecordingInfoMenu");
 		Assert.True(Shown("RecordingInfoPanel"));
 		Run("click LevelManager BackToRecordingMenu");
 		Assert.True(Level.t2.value && Shown("RecordingPanel"));

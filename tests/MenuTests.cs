@@ -116,12 +116,15 @@ public class MenuTests : Play {
 		Menu();
 		Run("click MainMenu ShowHighScores");
 		Assert.True(Shown("HighScores") && Shown("NoHighScores"));
+		Run("click MainMenu BackToMenu");
+		Assert.True(Shown("MenuButtons"));
+		Assert.False(Shown("NoHighScores"));
 
 		PlayerPrefs.SetString("Player0", "ann");
 		PlayerPrefs.SetInt("Score0", 50);
 		PlayerPrefs.SetString("Player1", "bob");
 		PlayerPrefs.SetInt("Score1", 30);
-		Run("click MainMenu BackToMenu", "click MainMenu ShowHighScores");
+		Run("click MainMenu ShowHighScores");
 		Assert.False(Shown("NoHighScores"));
 		Transform row = Find("Row2").transform;
 		Assert.Equal("bob", row.GetChild(0).GetComponent<UILabel>().text);

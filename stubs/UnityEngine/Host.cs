@@ -26,6 +26,7 @@ namespace UnityEngine {
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static int? pendingScene;
 		internal static AsyncOperation pendingLoad;
+		internal static bool unloading;
 
 		/// <summary>
 		/// Where Debug writes, and where OpenURL and Quit print.
@@ -46,14 +47,20 @@ namespace UnityEngine {
 		public static void RegisterScene (int index, Action build) { scenes[index] = build; }
 
 		/// <summary>
-		/// Destroys every object not kept with DontDestroyOnLoad and builds the scene.
+		/// Destroys every object not kept with DontDestroyOnLoad, dropping them from the lists in one
+		/// pass, and builds the scene.
 		/// </summary>
 		public static void LoadScene (int index) {
+			unloading = true;
 			foreach (GameObject go in objects.ToArray()) {
 				if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) {
 					go.Destroy();
 				}
 			}
+			unloading = false;
+			objects.RemoveAll(go => go.destroyed);
+			behaviours.RemoveAll(b => b.destroyed);
+			colliders.RemoveAll(c => c.destroyed);
 			Scene = index;
 			Time.timeSinceLevelLoad = 0;
 			scenes[index]();
@@ -187,10 +194,12 @@ namespace UnityEngine {
 
 		internal static void Unregister (Component c) {
 			if (c is MonoBehaviour b) {
-				behaviours.Remove(b);
+				if (!unloading) {
+					behaviours.Remove(b);
+				}
 				StopCoroutines(b);
 				invokes.RemoveAll(p => p.owner == b);
-			} else if (c is Collider2D collider) {
+			} else if (c is Collider2D collider && !unloading) {
 				colliders.Remove(collider);
 			}
 		}

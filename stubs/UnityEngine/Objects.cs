@@ -171,7 +171,9 @@ namespace UnityEngine {
 				c.destroyed = true;
 			}
 			destroyed = true;
-			Host.objects.Remove(this);
+			if (!Host.unloading) {
+				Host.objects.Remove(this);
+			}
 		}
 
 		/// <summary>
