@@ -167,7 +167,7 @@ public class LevelManager : MonoBehaviour {
     }
 
 
-    public int numberOfDeaths;
+    public static int numberOfDeaths;
 
     /// <summary>
     /// Starts this instance.

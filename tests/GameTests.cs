@@ -286,7 +286,9 @@ public class GameTests : Play {
 		Assert.False(Shown("GameOverPanel"));
 		Assert.Equal(1, Time.timeScale);
 
-		Run("click LevelManager GameOver", "type GameOver Ann Lee", "click LevelManager GameFinishedWithHighScore");
+		Run("click LevelManager GameOver");
+		Assert.False(Shown("NextLevelPanel"));
+		Run("type GameOver Ann Lee", "click LevelManager GameFinishedWithHighScore");
 		Wait(0);
 		Assert.Equal(0, Host.Scene);
 		Assert.Equal("Ann Lee", PlayerPrefs.GetString("Player0"));
@@ -296,15 +298,15 @@ public class GameTests : Play {
 	[Fact]
 	public void Full_edition_retries_for_a_gem_or_an_ad_and_shows_an_ad_every_second_death () {
 		Game(3, GameType.Dificulty.easy, GameType.GameVersion.full);
-		Player.currentHp = 0;
-		Run("click LevelManager GameOver");
-		Assert.True(Shown("GameOverCampaign"));
-		Assert.False(Shown("NextLevelPanel"));
-		Run("click LevelManager GameOver");
-		Assert.True(Shown("NextLevelPanel"));
-		Run("click LevelManager TryAgain");
-		Wait(Commands.Frame);
-		Assert.Equal(Consts.startingCurrency - 1, Gems);
+		for (int death = 1; death <= 4; death++) {
+			Player.currentHp = 0;
+			Run("click LevelManager GameOver");
+			Assert.True(Shown("GameOverCampaign"));
+			Assert.Equal(death % 2 == 0, Shown("NextLevelPanel"));
+			Run("click LevelManager TryAgain");
+			Wait(Commands.Frame);
+		}
+		Assert.Equal(Consts.startingCurrency - 4, Gems);
 		Assert.Equal("Level: 3", Get<UILabel>("LevelLabel").text);
 
 		PlayerPrefs.SetInt("currency", 0);
@@ -328,6 +330,9 @@ public class GameTests : Play {
 		Assert.Equal(Consts.startingCurrency, Gems);
 		Assert.Equal("Level: 2", Get<UILabel>("LevelLabel").text);
 		Assert.Equal(1, Time.timeScale);
+		Player.currentHp = 0;
+		Run("click LevelManager GameOver");
+		Assert.False(Shown("NextLevelPanel"));
 	}
 
 	[Fact]

@@ -19,6 +19,7 @@ public abstract class Play : IDisposable {
 		Host.Out = output;
 		commands = new Commands(output);
 		Consts.blueAndGreenDamage = Consts.brownAndPurpleDamage = Consts.yellowDamage = 2;
+		LevelManager.numberOfDeaths = 0;
 	}
 
 	public void Dispose () {
