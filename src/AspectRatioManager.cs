@@ -30,10 +30,9 @@ public class AspectRatioManager : MonoBehaviour {
 	}
 
 	void SetUI(){
-		string ratio = aspectRatio.ToString();
+		string ratio = aspectRatio.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		
-		// Matching uses the float's string form, so 1.50 appears as "1.5" and a culture with a
-		// comma separator matches no case.
+		// Matching uses the float's invariant string form, so 1.50 appears as "1.5".
 		switch(ratio){
 		case "1.33":
 			one.SetActive(true);

@@ -125,7 +125,7 @@ public class BonusClass : MonoBehaviour {
 				break;
 				
 			case BonusType.plusHp:
-				myAnimation.Play("Bonus_MinusHp_active");
+				myAnimation.Play("Bonus_PlusHp_active");
 				break;
 				
 			case BonusType.shield:

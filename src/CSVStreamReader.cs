@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.IO;
 using System;
+using System.Globalization;
 
 /// <summary>
 ///  Class reads csv from StreamingAssets folder!
@@ -123,13 +124,16 @@ public class CSVStreamReader : MonoBehaviour {
 
 	/// <summary>
 	/// With the default index of 1 this reads the value beside the key, e.g. "MagicFindWeapons,0.5"
-	/// gives 0.5; a failed parse gives 0.
+	/// gives 0.5 whatever the device's culture; a missing row or value or a failed parse gives 0.
 	/// </summary>
 	public float GetFloatParamFor(string rowKey, int index = 1)
 	{
 		string[] column = GetRow (rowKey);
+		if (column == null || index >= column.Length) {
+			return 0.0f;
+		}
 		bool success = false;
-		success = float.TryParse (column [index], out param);
+		success = float.TryParse (column [index], NumberStyles.Float, CultureInfo.InvariantCulture, out param);
 		if (success) {
 			return param;
 		} else {

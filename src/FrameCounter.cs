@@ -45,7 +45,7 @@ public class FrameCounter : MonoBehaviour
 		
 		last_frame = Time.timeSinceLevelLoad; 
 		
-		for(int i = 0; i < stamps.Count; ++i){
+		for(int i = stamps.Count - 1; i >= 0; --i){
 			if(stamps[i] < Time.timeSinceLevelLoad - 60.0f){
 				stamps.RemoveAt(i);
 			}

@@ -362,12 +362,12 @@ public class LevelManager : MonoBehaviour {
         }
     }
     /// <summary>
-    /// In survival the next wave starts as soon as one pattern is left, without waiting for the
-    /// field to clear.
+    /// In survival the next wave starts as soon as one pattern or none is left, without waiting
+    /// for the field to clear.
     /// </summary>
     private void Check()
     {
-        if (ShipManager.instance.levelPatternInts.Count == 1
+        if (ShipManager.instance.levelPatternInts.Count <= 1
             &&  GameType.instance.gameType == GameType.GamePlayType.survival)
         {
             NextLevelSurvival();

@@ -155,18 +155,19 @@ public class LevelUnlocker : MonoBehaviour {
 		}
 		
 		// The demo opens a run of indices ending at level - 1. The run is 4 long on easy, 3 on
-		// medium and 2 on hard. Example: easy level 8 opens indices 4 to 7.
+		// medium and 2 on hard, and starts no lower than index 0. Example: easy level 8 opens
+		// indices 4 to 7.
 		if(GameType.instance.currentGameVersion == GameType.GameVersion.demo){
 			switch(dificulty){
 				case GameType.Dificulty.easy:
-					for(int i = level - 4; i < level; i++){
+					for(int i = System.Math.Max(level - 4, 0); i < level; i++){
 						Debug.Log(i);
 						easyLevels[i] = true;
 					}
 					break;
 				
 				case GameType.Dificulty.medium:
-					for(int i = level - 3; i < level; i++){
+					for(int i = System.Math.Max(level - 3, 0); i < level; i++){
 						mediumLevels[i] = true;
 					}
 					break;

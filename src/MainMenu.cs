@@ -163,11 +163,11 @@ public class MainMenu : MonoBehaviour
 			PlayerPrefs.SetInt ("LUMI_day", dateTime.DayOfYear);
 		}
 
-		// DayOfYear restarts at 1 each year. On day 1 the stored value is reset so later days
-		// compare higher again. For example, stored 365 becomes 1 on Jan 1, and on Jan 2 the check
-		// 2 > 1 shows the screen.
-		if (dateTime.DayOfYear == 0 || dateTime.DayOfYear == 1)
-			PlayerPrefs.SetInt ("LUMI_day", dateTime.DayOfYear);
+		// DayOfYear restarts at 1 each year. A day below the stored one means a new year, so the
+		// stored value is reset and later days compare higher again. For example, stored 365 becomes
+		// 0 on Jan 3, and the check 3 > 0 shows the screen.
+		if (dateTime.DayOfYear < PlayerPrefs.GetInt ("LUMI_day"))
+			PlayerPrefs.SetInt ("LUMI_day", 0);
 
 		if (dateTime.DayOfYear > PlayerPrefs.GetInt ("LUMI_day")) {		
 			mainMenu.SetActive (false);

@@ -452,6 +452,10 @@ public class PlayerStats : MonoBehaviour
 		case BonusClass.BonusType.minusHp:
 			AudioManager.instance.PlaySound(AudioManager.SoundType.powerUpMinus);
 			HpChanged(5);
+			if (currentHp <= 0)
+			{
+				Die();
+			}
 			break;
 
 		case BonusClass.BonusType.shield:

@@ -72,6 +72,7 @@ public class PurpleProjectile : MonoBehaviour
 		rotationSpeed = 4.0f;
 		wanderTime = 0.5f;
 		lifeTime = 9.0f;
+		temporaryTime = 1.0f;
 		
 		SetSpeed();
 	}

@@ -148,10 +148,10 @@ public class ShipManager : MonoBehaviour {
 		GameObject newYellowShip;
 		
 		
-		// Each colour pool gets 20 ships, or 80 in survival mode. CreateNewShip takes element 0
-		// without checking the count, so a pattern must never ask for more ships of one colour
-		// than its pool holds.
-		int ships = 20;
+		// Each colour pool gets 27 ships, as many as a hard pattern holds of one colour, or 108 in
+		// survival mode. CreateNewShip takes element 0 without checking the count, so a pattern
+		// must never ask for more ships of one colour than its pool holds.
+		int ships = 27;
 		
 		if (GameType.instance.gameType == GameType.GamePlayType.survival)
 		{
@@ -900,8 +900,8 @@ public class ShipManager : MonoBehaviour {
 			GreenShipsPool[0].transform.GetChild(0).gameObject.GetComponent<GreenShip>().SetPosition(x, y);
 			GreenShipsPool[0].transform.GetChild(0).gameObject.GetComponent<GreenShip>().StartPositioning();
 			
-			// Green ships do not call RegisterPosition, so their cell stays in matrix and can be
-			// given out again.
+			RegisterPosition((int)z);
+			
 			LevelManager.instance.RegisterObject(GreenShipsPool[0]);
 			GreenShipsPool.RemoveAt(0);
 			break;

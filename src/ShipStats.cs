@@ -45,12 +45,10 @@ public class ShipStats : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The theme is read and the event subscribed in Start rather than Awake so
-	/// LevelManager.instance has been set by then.
+	/// The theme is read in Start rather than Awake so LevelManager.instance has been set by then.
 	/// </summary>
 	void Start () {
 		currentTheme=LevelManager.instance.gameTheme;
-		LevelManager.instance.ChangeThemeEvent +=ChangeSpriteByTheme;
 	}
 
 	private void CreateBonusesPool() {
@@ -153,12 +151,14 @@ public class ShipStats : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This reverses CancelMovement for a ship taken out of the pool. GreenShip has no Reset call
-	/// here, so its cooldowns and target carry over.
+	/// This reverses CancelMovement for a ship taken out of the pool, and subscribes it to theme
+	/// changes, which Die undoes. GreenShip has no Reset call here, so its cooldowns and target
+	/// carry over.
 	/// </summary>
 	public void Reset(){
 		gameObject.SetActive(true);
 		myCollider.enabled=true;
+		LevelManager.instance.ChangeThemeEvent +=ChangeSpriteByTheme;
 		switch(myType){
 			
 		case ShipType.blue:

@@ -109,6 +109,7 @@ public class Tutorial : MonoBehaviour {
 			sprite3.gameObject.SetActive(false);
 			break;
 		case 3:
+			start.SetActive(true);
 			sprite3.gameObject.SetActive(true);
 			sprite4.gameObject.SetActive(false);
 			break;

@@ -39,9 +39,9 @@ public class UILevels : MonoBehaviour
 					levels [i].GetComponent<UISprite> ().spriteName = "button_pannel";
 					levels [i].transform.GetChild (0).gameObject.GetComponent<UILabel> ().text = (i + offset + 1).ToString ();
 					levels [i].GetComponent<LevelButtons> ().SetStars (LevelUnlocker.instance.GetLevelStars (i + offset + 1, GameType.instance.gameDificulty));
-					// The first button on each page is never checked. For example, the fifth
-					// button on the first page passes 0.
-					if (i != 0) CheckForCheckPoint (i + offset - 4, levels [i]);
+					// Level 1 is never checked. For example, the fifth button on the first page
+					// passes 0.
+					if (i + offset != 0) CheckForCheckPoint (i + offset - 4, levels [i]);
 				} else {
 					levels [i].GetComponent<UISprite> ().atlas.name = "New Atlas";
 					levels [i].GetComponent<UISprite> ().spriteName = "Level_locked";

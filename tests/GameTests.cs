@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,13 @@ public class GameTests : Play {
 		Wait(1);
 		Assert.Equal(2, Level.registeredObjects.Count);
 		Assert.Equal(117, ShipManager.instance.matrix.Count);
+
+		// Hard level 1 sends 27 blue ships, here all before any is shot down.
+		Reload(1, GameType.Dificulty.hard);
+		ShipManager.instance.instantiateCd = 0.05f;
+		Wait(3);
+		Assert.Empty(Host.Errors);
+		Assert.Equal(27, Level.registeredObjects.Count);
 	}
 
 	[Fact]
@@ -204,6 +212,7 @@ public class GameTests : Play {
 			GameObject bonus = ship.myBonuses[0];
 			ship.myBonuses.RemoveAt(0);
 			bonus.SetActive(true);
+			bonus.GetComponent<BoxCollider2D>().enabled = true;
 			bonus.transform.position = at;
 			bonus.GetComponent<BonusClass>().SetMyType(type);
 			Level.AddBonus(bonus);
@@ -230,6 +239,12 @@ public class GameTests : Play {
 		Wait(0.6f);
 		Assert.False(left.activeSelf);
 		Assert.Equal(3, ship.myBonuses.Count);
+
+		Player.currentHp = 5;
+		Drop(BonusClass.BonusType.minusHp, Player.transform.position);
+		Assert.Equal("explosion_player", Player.currentAnimation.clipName);
+		Wait(1.1f);
+		Assert.True(Shown("GameOverCampaign2"));
 	}
 
 	[Fact]
@@ -276,6 +291,9 @@ public class GameTests : Play {
 			Assert.Equal(level, Level.CurrentLevel);
 			Assert.True(wave.Count > 1);
 		}
+		Run("key L");
+		Assert.Equal(5, Level.CurrentLevel);
+		Assert.False(Level.gamePaused);
 		Assert.Empty(Host.Errors);
 
 		PlayerStats.score = 120;
@@ -388,6 +406,18 @@ public class GameTests : Play {
 		Assert.Equal(45, Player.currentSprite.spriteId);
 		Assert.Equal("theme2_ship1", ship.GetComponent<tk2dSprite>().spriteName);
 		Assert.True(Shown("Theme1UI") && Shown("Environment") && Player.glow.activeSelf);
+
+		// The same ship shot down and sent out again from the front of its pool.
+		ship.Die();
+		Wait(1.2f);
+		List<GameObject> pool = (List<GameObject>)typeof(ShipManager).GetField("BlueShipsPool", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ShipManager.instance);
+		pool.Remove(ship.transform.parent.gameObject);
+		pool.Insert(0, ship.transform.parent.gameObject);
+		Pattern(1);
+		Wait(1.1f);
+		Assert.True(ship.gameObject.activeInHierarchy);
+		Run("click LevelManager ChangeTheme");
+		Assert.Equal("theme3_ship1", ship.GetComponent<tk2dSprite>().spriteName);
 	}
 
 	[Fact]
@@ -466,6 +496,10 @@ public class GameTests : Play {
 		Assert.Same(layout.pausePannel, Level.pausePanel);
 		Assert.Same(layout.nextLevelCampaignLabel, Level.nextLevelCampaignLabel);
 		Assert.Same(layout.currentLevel, Level.currentLevelLabel);
+
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Reload(1, GameType.Dificulty.easy);
+		Assert.True(Shown("Layout 1.6"));
 	}
 
 	[Fact]
@@ -480,6 +514,10 @@ public class GameTests : Play {
 		Assert.Equal("0.5", test.testString);
 		Assert.Equal(0.5f, test.testfloat);
 		Assert.Equal(new[] { "MagicFindWeapons", "0.5" }, test.testArray);
+
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Run("key A");
+		Assert.Equal(0.5f, test.testfloat);
 	}
 
 	[Fact]

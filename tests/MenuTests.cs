@@ -144,6 +144,12 @@ public class MenuTests : Play {
 		Host.LoadScene(0);
 		Wait(0);
 		Assert.False(Shown("WelcomeBack"));
+
+		// The last visit was late in the year before.
+		PlayerPrefs.SetInt("LUMI_day", System.DateTime.Now.DayOfYear + 1);
+		Host.LoadScene(0);
+		Wait(0);
+		Assert.True(Shown("WelcomeBack"));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -12,6 +13,7 @@ public abstract class Play : IDisposable {
 
 	protected readonly StringWriter output = new StringWriter();
 	readonly Commands commands;
+	readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
 	protected Play () {
 		Host.Reset();
@@ -24,6 +26,7 @@ public abstract class Play : IDisposable {
 
 	public void Dispose () {
 		Host.Reset();
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	protected void Menu (GameType.GameVersion edition = GameType.GameVersion.demo) {

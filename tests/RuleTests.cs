@@ -132,9 +132,16 @@ public class RuleTests : Play {
 		Assert.False(unlocker.IsLevelAvaible(1, GameType.Dificulty.easy));
 		Assert.Equal(2, unlocker.GetLevelStars(9, GameType.Dificulty.hard));
 
+		unlocker.LevelFinished(3, GameType.Dificulty.easy);
+		unlocker.LevelFinished(2, GameType.Dificulty.medium);
+		Assert.True(unlocker.IsLevelAvaible(2, GameType.Dificulty.easy) && unlocker.IsLevelAvaible(1, GameType.Dificulty.medium));
+
 		GameType.instance.currentGameVersion = GameType.GameVersion.full;
 		unlocker.LevelFinished(29, GameType.Dificulty.medium);
 		Assert.True(unlocker.IsLevelAvaible(28, GameType.Dificulty.medium));
+		Host.LoadScene(0);
+		Wait(0);
+		Assert.True(LevelUnlocker.instance.IsLevelAvaible(28, GameType.Dificulty.medium));
 	}
 
 	[Fact]
