@@ -18,7 +18,7 @@ public class BlueProjectile : MonoBehaviour
 	#region TEST
 
 	private Vector3 rotation;
-	public float rotationSpeed = 6.0f;
+	public float rotationSpeed = Consts.easyRotationSpeedBlueProjectile;
 	
 	#endregion
 
@@ -26,7 +26,7 @@ public class BlueProjectile : MonoBehaviour
 	/// This speed is static, so SetSpeed on any one BlueProjectile changes the speed of every blue
 	/// projectile at once.
 	/// </summary>
-	public static float movementSpeed = 9.0f;
+	public static float movementSpeed = Consts.easySpeedBlueProjectile;
 	
 	public float lifeTime = 5.0f;
 	
@@ -55,21 +55,21 @@ public class BlueProjectile : MonoBehaviour
 		switch (GameType.instance.gameDificulty) 
 		{
 		case GameType.Dificulty.easy:
-			movementSpeed = 9.0f;
+			movementSpeed = Consts.easySpeedBlueProjectile;
 			break;
 		case GameType.Dificulty.medium:
-			movementSpeed = 11;
+			movementSpeed = Consts.mediumSpeedBlueProjectile;
 			break;
 		case GameType.Dificulty.hard:
-			movementSpeed = 13;
+			movementSpeed = Consts.hardSpeedBlueProjectile;
 			break;
 		}
 	}
 	
 	public void Reset ()
 	{
-		rotationSpeed = 6.0f;
-		movementSpeed = 9.0f;
+		rotationSpeed = Consts.easyRotationSpeedBlueProjectile;
+		movementSpeed = Consts.easySpeedBlueProjectile;
 		// A reused projectile lives 7 seconds, while a newly created one lives 5.
 		lifeTime = 7.0f;
 		temporaryTime = 1.0f;

@@ -26,8 +26,8 @@ public class BlueShip : MonoBehaviour,IShip {
 	public List<GameObject> myProjectiles2;
 
 	void Awake () {
-		speed=5;
-		coolDown = 3;
+		speed=Consts.blueShipSpeed;
+		coolDown = Consts.blueShipCoolDown;
 		coolDown2 = 10;
 		currentCoolDown = coolDown;
 		currentCoolDown2 = coolDown2;
@@ -59,7 +59,7 @@ public class BlueShip : MonoBehaviour,IShip {
 		// Five normal and two BIG projectiles. If the list is empty when a shot is due, Shoot
 		// indexes element 0 and fails, so projectiles have to come back through
 		// ReaddProjectileInPool/ReaddProjectileInPool2 faster than they are fired.
-		for(int i=0;i<5;i++){
+		for(int i=0;i<Consts.blueShipProjectilesPool;i++){
 			newProjectile = Instantiate(projectile,farAway,Quaternion.identity) as GameObject;
 			newProjectile.AddComponent<BlueProjectile>();
 			newProjectile.SetActive(false);

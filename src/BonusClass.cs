@@ -54,17 +54,17 @@ public class BonusClass : MonoBehaviour {
 			switch (MyType) {
 			case BonusType.minusHp:
 				myAnimation.Play ("Bonus_MinusHp_idle");
-				lifeTime = 10.0f;
+				lifeTime = Consts.minusHpBonusLifetime;
 				break;
 				
 			case BonusType.plusHp:
 				myAnimation.Play ("Bonus_PlusHp_idle");
-				lifeTime = 10.0f;
+				lifeTime = Consts.plusHpBonusLifetime;
 				break;
 
 			case BonusType.shield:
 				myAnimation.Play ("Bonus_Shield_idle");
-				lifeTime = 10.0f;
+				lifeTime = Consts.shieldBonusLifetime;
 				break;
 			}
 			break;
@@ -72,17 +72,17 @@ public class BonusClass : MonoBehaviour {
 			switch (MyType) {
 			case BonusType.minusHp:
 				myAnimation.Play ("theme3_bonus_hp_minus_idle");
-				lifeTime = 10.0f;
+				lifeTime = Consts.minusHpBonusLifetime;
 				break;
 				
 			case BonusType.plusHp:
 				myAnimation.Play ("theme3_bonus_hp_plus_idle");
-				lifeTime = 10.0f;
+				lifeTime = Consts.plusHpBonusLifetime;
 				break;
 				
 			case BonusType.shield:
 				myAnimation.Play ("theme3_bonus_shield_idle");
-				lifeTime = 10.0f;
+				lifeTime = Consts.shieldBonusLifetime;
 				break;
 			}
 			break;

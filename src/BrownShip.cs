@@ -26,8 +26,8 @@ public class BrownShip : MonoBehaviour {
 	public List<GameObject> myProjectiles;
 
 	void Awake () {
-		speed=10;
-		coolDown = 4;
+		speed=Consts.brownShipSpeed;
+		coolDown = Consts.brownShipCoolDown;
 		currentCoolDown = coolDown;
 		player = PlayerStats.instance.gameObject;
 		projectile=GetComponent<ShipStats>().projectile;
@@ -70,7 +70,7 @@ public class BrownShip : MonoBehaviour {
 	}
 
 	public void Reset(){
-		speed=10;
+		speed=Consts.brownShipSpeed;
 		currentCoolDown = coolDown;
 		canShoot = false;
 		canMove=true;

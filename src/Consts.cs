@@ -39,7 +39,7 @@ public class Consts {
 	/// </summary>
 	public const int percentToDropBonus = 50;
 	/// <summary>
-	/// These three lifetimes match the 10 seconds BonusClass sets in its own code.
+	/// How long a dropped bonus of each kind lies before it goes back to its ship.
 	/// </summary>
 	public const float minusHpBonusLifetime = 10.0f;
 	public const float plusHpBonusLifetime = 10.0f;

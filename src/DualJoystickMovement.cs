@@ -152,12 +152,12 @@ public class DualJoystickMovement : MonoBehaviour {
 		
 		// Movement stops at y = ±9 and at Consts.minX/maxX, but only on the axis pushing outward.
 		if(up == true){
-			if(transform.position.y > 9){
+			if(transform.position.y > Consts.maxY){
 				direction.y = 0;
 			}
 		}
 		if(down == true){
-			if(transform.position.y < -9){
+			if(transform.position.y < Consts.minY){
 				direction.y = 0;
 			}
 		}

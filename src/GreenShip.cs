@@ -28,10 +28,10 @@ public class GreenShip : MonoBehaviour {
 	public List<GameObject> myProjectiles2;
 	
 	void Awake () {
-		speed=4;
-		coolDown = 3;
+		speed=Consts.greenShipSpeed;
+		coolDown = Consts.greenShipCoolDown;
 		currentCoolDown = 1;
-		coolDown2 = 10;
+		coolDown2 = Consts.greenShipCoolDown2;
 		currentCoolDown2 = coolDown2;
 		player = PlayerStats.instance.gameObject;
 		projectile=GetComponent<ShipStats>().projectile;
@@ -59,7 +59,7 @@ public class GreenShip : MonoBehaviour {
 		// and not under this ship's parent.
 		myFolder.transform.parent = LevelManager.instance.projectilesPoolObject.transform;
 		GameObject newProjectile;		
-		for(int i=0;i<5;i++){
+		for(int i=0;i<Consts.greenShipProjectilesPool;i++){
 			newProjectile = Instantiate(projectile,farAway,Quaternion.identity) as GameObject;
 			newProjectile.AddComponent<BlueProjectile>();
 			newProjectile.GetComponent<ProjectileStats>().SetMyStats(ProjectileStats.ProjectileType.green);

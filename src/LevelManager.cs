@@ -283,7 +283,7 @@ public class LevelManager : MonoBehaviour {
         if (GameType.instance.gameType == GameType.GamePlayType.campaign
             && GameType.instance.currentGameVersion == GameType.GameVersion.full)
         {
-            if (numberOfDeaths >= 2)
+            if (numberOfDeaths >= Consts.adsForDeaths)
             {
                 numberOfDeaths = 0;
                 instance.adsManager.RunAd();
@@ -403,13 +403,13 @@ public class LevelManager : MonoBehaviour {
         switch (GameType.instance.gameDificulty) { 
 
             case GameType.Dificulty.easy:
-                    gemManager.ModifyGemValue(5);
+                    gemManager.ModifyGemValue(Consts.easyCampaignFinished);
             	break;
             case GameType.Dificulty.medium:
-                gemManager.ModifyGemValue(8);
+                gemManager.ModifyGemValue(Consts.mediumCampaignFinished);
             	break;
             case GameType.Dificulty.hard:
-                gemManager.ModifyGemValue(10);
+                gemManager.ModifyGemValue(Consts.hardCampaignFinished);
             	break;
             default:
             	break;
@@ -450,7 +450,7 @@ public class LevelManager : MonoBehaviour {
             case GameType.Dificulty.easy:
                 // Easy checkpoints fall on levels 5, 9, 13..., medium on 1, 4, 7..., hard on 1, 3,
                 // 5...; level 1 is excluded only on easy.
-                if (((currentLevel - 1) % 4 == 0 )&& currentLevel != 1)
+                if (((currentLevel - 1) % Consts.easyDificultyCheckPoint == 0 )&& currentLevel != 1)
                 {
                     Debug.Log(currentLevel - 1);
                     LevelUnlocker.instance.LevelFinished(currentLevel, GameType.instance.gameDificulty);
@@ -459,7 +459,7 @@ public class LevelManager : MonoBehaviour {
                     CheckPointUnreached();
                 break;
             case GameType.Dificulty.medium:
-                if ((currentLevel - 1) % 3 == 0)
+                if ((currentLevel - 1) % Consts.mediumDificultyCheckPoint == 0)
                 {
                     LevelUnlocker.instance.LevelFinished(currentLevel, GameType.instance.gameDificulty);
                     CheckPointReached();
@@ -468,7 +468,7 @@ public class LevelManager : MonoBehaviour {
                     CheckPointUnreached();
                 break;
             case GameType.Dificulty.hard:
-                if ((currentLevel - 1) % 2 == 0 )
+                if ((currentLevel - 1) % Consts.hardDificultyCheckPoint == 0 )
     	        {
                     LevelUnlocker.instance.LevelFinished(currentLevel, GameType.instance.gameDificulty);
                     CheckPointReached();
@@ -501,11 +501,11 @@ public class LevelManager : MonoBehaviour {
 
         int stars = 1;
 
-        if (PlayerStats.instance.currentHp >= 80)
+        if (PlayerStats.instance.currentHp >= Consts.threeStars)
         {
             stars = 3;
         }
-        else if (PlayerStats.instance.currentHp >= 50)
+        else if (PlayerStats.instance.currentHp >= Consts.twoStars)
         {
             stars = 2;
         }
@@ -550,13 +550,13 @@ public class LevelManager : MonoBehaviour {
         {
 
             case GameType.Dificulty.easy:
-                key = "LUMI_EL" + currentLevel;
+                key = Consts.easyLevelCurrencySource + currentLevel;
                 break;
             case GameType.Dificulty.medium:
-                key = "LUMI_ML" + currentLevel;
+                key = Consts.mediumLevelCurrencySource + currentLevel;
                 break;
             case GameType.Dificulty.hard:
-                key = "LUMI_HL" + currentLevel;
+                key = Consts.hardLevelCurrencySource + currentLevel;
                 break;
             default:
                 break;
@@ -614,7 +614,7 @@ public class LevelManager : MonoBehaviour {
         {
             // Checked before the increment, so in the full version an ad follows every
             // even-numbered level and the panel is shown directly after odd ones.
-            if (currentLevel % 2 == 0)
+            if (currentLevel % Consts.showAds == 0)
             {
                 adsManager.RunAd();
             }
@@ -636,42 +636,42 @@ public class LevelManager : MonoBehaviour {
         {
 
             case GameType.Dificulty.easy:
-                BlueProjectile.movementSpeed += 0.15f;
-                PurpleProjectile.movementSpeed += 0.15f;
-                YellowProjectile.movementSpeed += 0.15f;
+                BlueProjectile.movementSpeed += Consts.easySpeedBonus;
+                PurpleProjectile.movementSpeed += Consts.easySpeedBonus;
+                YellowProjectile.movementSpeed += Consts.easySpeedBonus;
 
-                BlueShip.speed += 0.15f;
-                GreenShip.speed += 0.15f;
-                BrownShip.speed += 0.15f;
-                PurpleShip.speed += 0.15f;
-                YellowShip.speed += 0.15f;
+                BlueShip.speed += Consts.easySpeedBonus;
+                GreenShip.speed += Consts.easySpeedBonus;
+                BrownShip.speed += Consts.easySpeedBonus;
+                PurpleShip.speed += Consts.easySpeedBonus;
+                YellowShip.speed += Consts.easySpeedBonus;
 
 
                 break;
             case GameType.Dificulty.medium:
 
-                BlueProjectile.movementSpeed += 0.2f;
-                PurpleProjectile.movementSpeed += 0.2f;
-                YellowProjectile.movementSpeed += 0.2f;
+                BlueProjectile.movementSpeed += Consts.mediumSpeedBonus;
+                PurpleProjectile.movementSpeed += Consts.mediumSpeedBonus;
+                YellowProjectile.movementSpeed += Consts.mediumSpeedBonus;
 
-                BlueShip.speed += 0.2f;
-                GreenShip.speed += 0.2f;
-                BrownShip.speed += 0.2f;
-                PurpleShip.speed += 0.2f;
-                YellowShip.speed += 0.2f;
+                BlueShip.speed += Consts.mediumSpeedBonus;
+                GreenShip.speed += Consts.mediumSpeedBonus;
+                BrownShip.speed += Consts.mediumSpeedBonus;
+                PurpleShip.speed += Consts.mediumSpeedBonus;
+                YellowShip.speed += Consts.mediumSpeedBonus;
                 break;
             case GameType.Dificulty.hard:
 
-                BlueProjectile.movementSpeed += 0.25f;
-                PurpleProjectile.movementSpeed += 0.25f;
-                YellowProjectile.movementSpeed += 0.25f;
+                BlueProjectile.movementSpeed += Consts.hardSpeedBonus;
+                PurpleProjectile.movementSpeed += Consts.hardSpeedBonus;
+                YellowProjectile.movementSpeed += Consts.hardSpeedBonus;
 
 
-                BlueShip.speed += 0.25f;
-                GreenShip.speed += 0.25f;
-                BrownShip.speed += 0.25f;
-                PurpleShip.speed += 0.25f;
-                YellowShip.speed += 0.25f;
+                BlueShip.speed += Consts.hardSpeedBonus;
+                GreenShip.speed += Consts.hardSpeedBonus;
+                BrownShip.speed += Consts.hardSpeedBonus;
+                PurpleShip.speed += Consts.hardSpeedBonus;
+                YellowShip.speed += Consts.hardSpeedBonus;
                 break;
             default:
                 break;
@@ -933,7 +933,7 @@ public class LevelManager : MonoBehaviour {
     {
         if (gemManager.HasEnoughGems())
         {
-            gemManager.ModifyGemValue(-1);
+            gemManager.ModifyGemValue(-Consts.lifeCost);
             gameOver.SetActive(false);
             gameOverPanel.SetActive(false);
             PlayerStats.instance.Reset();
@@ -953,7 +953,7 @@ public class LevelManager : MonoBehaviour {
             {
                 tryAgainButton.SetActive(true);
                 watchAdButton.SetActive(false);
-                gemManager.ModifyGemValue(-1);
+                gemManager.ModifyGemValue(-Consts.lifeCost);
                 gameOverCampaign.SetActive(false);
                 watchAdButton.SetActive(false);
                 ShipManager.instance.levelPatternInts.Clear();

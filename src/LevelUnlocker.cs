@@ -160,20 +160,20 @@ public class LevelUnlocker : MonoBehaviour {
 		if(GameType.instance.currentGameVersion == GameType.GameVersion.demo){
 			switch(dificulty){
 				case GameType.Dificulty.easy:
-					for(int i = System.Math.Max(level - 4, 0); i < level; i++){
+					for(int i = System.Math.Max(level - Consts.easyDificultyCheckPoint, 0); i < level; i++){
 						Debug.Log(i);
 						easyLevels[i] = true;
 					}
 					break;
 				
 				case GameType.Dificulty.medium:
-					for(int i = System.Math.Max(level - 3, 0); i < level; i++){
+					for(int i = System.Math.Max(level - Consts.mediumDificultyCheckPoint, 0); i < level; i++){
 						mediumLevels[i] = true;
 					}
 					break;
 				
 				case GameType.Dificulty.hard:
-					for(int i = level - 2; i < level; i++){
+					for(int i = level - Consts.hardDificultyCheckPoint; i < level; i++){
 						hardLevels[i] = true;
 					}
 					break;

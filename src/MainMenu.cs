@@ -159,22 +159,22 @@ public class MainMenu : MonoBehaviour
 
 
 		// On first launch today's day is stored, so no welcome screen appears.
-		if (!PlayerPrefs.HasKey ("LUMI_day")) {
-			PlayerPrefs.SetInt ("LUMI_day", dateTime.DayOfYear);
+		if (!PlayerPrefs.HasKey (Consts.daySaved)) {
+			PlayerPrefs.SetInt (Consts.daySaved, dateTime.DayOfYear);
 		}
 
 		// DayOfYear restarts at 1 each year. A day below the stored one means a new year, so the
 		// stored value is reset and later days compare higher again. For example, stored 365 becomes
 		// 0 on Jan 3, and the check 3 > 0 shows the screen.
-		if (dateTime.DayOfYear < PlayerPrefs.GetInt ("LUMI_day"))
-			PlayerPrefs.SetInt ("LUMI_day", 0);
+		if (dateTime.DayOfYear < PlayerPrefs.GetInt (Consts.daySaved))
+			PlayerPrefs.SetInt (Consts.daySaved, 0);
 
-		if (dateTime.DayOfYear > PlayerPrefs.GetInt ("LUMI_day")) {		
+		if (dateTime.DayOfYear > PlayerPrefs.GetInt (Consts.daySaved)) {		
 			mainMenu.SetActive (false);
 			welcomeBack.SetActive (true);
 			gameTitleFree.SetActive (false);
 			gameTitleFull.SetActive (false);
-			PlayerPrefs.SetInt ("LUMI_day", dateTime.DayOfYear);
+			PlayerPrefs.SetInt (Consts.daySaved, dateTime.DayOfYear);
 			
 		} else {
 

@@ -58,7 +58,7 @@ public class PlayerStats : MonoBehaviour
 			instance = this;
 		}
 
-		maxHp = 100.0f;
+		maxHp = Consts.playerMaxHp;
 		currentHp = maxHp;
 		score = 0;
 
@@ -85,13 +85,13 @@ public class PlayerStats : MonoBehaviour
 		switch (GameType.instance.gameDificulty)
 		{
 		case GameType.Dificulty.easy:
-			movement.playerSpeed = -13;
+			movement.playerSpeed = -Consts.initialSpeedEasy;
 			break;
 		case GameType.Dificulty.medium:
-			movement.playerSpeed = -17;
+			movement.playerSpeed = -Consts.initialSpeedMedium;
 			break;
 		case GameType.Dificulty.hard:
-			movement.playerSpeed = -23;
+			movement.playerSpeed = -Consts.initialSpeedHard;
 			break;
 		}
 	}
@@ -119,13 +119,13 @@ public class PlayerStats : MonoBehaviour
 		switch (GameType.instance.gameDificulty) 
 		{
 		case GameType.Dificulty.easy:
-			movement.playerSpeed -= 0.15f;
+			movement.playerSpeed -= Consts.easySpeedBonus;
 			break;
 		case GameType.Dificulty.medium:
-			movement.playerSpeed -= 0.2f;
+			movement.playerSpeed -= Consts.mediumSpeedBonus;
 			break;
 		case GameType.Dificulty.hard:
-			movement.playerSpeed -= 0.25f;
+			movement.playerSpeed -= Consts.hardSpeedBonus;
 			break;
 		}
 	}
@@ -187,7 +187,7 @@ public class PlayerStats : MonoBehaviour
 		{
 		case ShipStats.ShipType.blue:
 		case ShipStats.ShipType.green:
-			score += 10 * bonusMultiplier;
+			score += Consts.blueAndGreenScore * bonusMultiplier;
 			break;
 
 		case ShipStats.ShipType.purple:
@@ -207,7 +207,7 @@ public class PlayerStats : MonoBehaviour
 		
 		// The cap check runs before the increment, so the multiplier can reach 8 but never pass
 		// it.
-		if (bonusMultiplier < 8 && shipType != ShipStats.ShipType.buyHp)
+		if (bonusMultiplier < Consts.maxBonus && shipType != ShipStats.ShipType.buyHp)
 		{
 			bonusMultiplier++;
 		}
@@ -236,10 +236,10 @@ public class PlayerStats : MonoBehaviour
 				currentHp -= Consts.blueAndGreenDamage;
 				break;
 			case GameType.Dificulty.medium:
-				currentHp -= 3;
+				currentHp -= Consts.blueAndGreenDamageMedium;
 				break;
 			case GameType.Dificulty.hard:
-				currentHp -= 5;
+				currentHp -= Consts.blueAndGreenDamageHard;
 				break;
 			}
 			break;
@@ -277,7 +277,7 @@ public class PlayerStats : MonoBehaviour
 			break;
 
 		case ProjectileStats.ProjectileType.BIG:
-			currentHp -= 25;
+			currentHp -= Consts.bigDamage;
 			// A BIG hit clears any shield time left, so Update turns the shield off on a later
 			// frame.
 			invulnerableTime = 0.0f;

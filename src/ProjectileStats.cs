@@ -69,7 +69,7 @@ public class ProjectileStats : MonoBehaviour
 
 	private void Start()
 	{
-		dontHitShip = 0.25f;
+		dontHitShip = Consts.dontHitShip;
 		canHit = false;
 
 		LevelManager.instance.ChangeThemeEvent += ChangeSpriteByTheme;
@@ -90,7 +90,7 @@ public class ProjectileStats : MonoBehaviour
 
 		// Leaving the play area counts as death. The check has no dead guard, so a projectile
 		// still exploding out of bounds runs Die again.
-		if (transform.position.y > 9 || transform.position.y < -9 || transform.position.x < Consts.minX || transform.position.x > Consts.maxX)
+		if (transform.position.y > Consts.maxY || transform.position.y < Consts.minY || transform.position.x < Consts.minX || transform.position.x > Consts.maxX)
 		{
 			Die();
 		}
@@ -119,7 +119,7 @@ public class ProjectileStats : MonoBehaviour
 	private void OnEnable()
 	{
 		canHit = false;
-		dontHitShip = 0.25f;
+		dontHitShip = Consts.dontHitShip;
 		GetComponent<tk2dSprite>().enabled = true;
 		ChangeSpriteByTheme(LevelManager.instance.gameTheme);
 		dead = false;

@@ -18,7 +18,7 @@ public class PurpleProjectile : MonoBehaviour
 	#region TEST
 
 	private Vector3 rotation;
-	public float rotationSpeed = 1.5f;
+	public float rotationSpeed = Consts.easyRotationSpeedPurpleProjectile;
 	public float wanderTime = 0.5f;
 	
 	#endregion
@@ -26,7 +26,7 @@ public class PurpleProjectile : MonoBehaviour
 	/// <summary>
 	/// Static, so this speed is shared by every purple projectile.
 	/// </summary>
-	public static float movementSpeed = 9.0f;
+	public static float movementSpeed = Consts.easySpeedPurpleProjectile;
 	
 	public float lifeTime = 5.0f;
 	
@@ -55,20 +55,20 @@ public class PurpleProjectile : MonoBehaviour
 		switch (GameType.instance.gameDificulty) 
 		{
 		case GameType.Dificulty.easy:
-			movementSpeed = 9.0f;
+			movementSpeed = Consts.easySpeedPurpleProjectile;
 			break;
 		case GameType.Dificulty.medium:
-			movementSpeed = 11;
+			movementSpeed = Consts.mediumSpeedPurpleProjectile;
 			break;
 		case GameType.Dificulty.hard:
-			movementSpeed = 13;
+			movementSpeed = Consts.hardSpeedPurpleProjectile;
 			break;
 		}
 	}
 	
 	public void Reset ()
 	{
-		movementSpeed = 9.0f;
+		movementSpeed = Consts.easySpeedPurpleProjectile;
 		rotationSpeed = 4.0f;
 		wanderTime = 0.5f;
 		lifeTime = 9.0f;

@@ -37,7 +37,7 @@ public class PurpleShip : MonoBehaviour, IShip {
 	// Use this for initialization
 	void Awake () {
 		speed = 5;
-		coolDown = 5;
+		coolDown = Consts.purpleShipCoolDown;
 		currentCoolDown = coolDown;
 		player = PlayerStats.instance.gameObject;
 
@@ -76,7 +76,7 @@ public class PurpleShip : MonoBehaviour, IShip {
 		// drag the idle projectiles.
 		holder.transform.parent = transform.parent;
 		
-		for(int i = 0; i < 6; i++){
+		for(int i = 0; i < Consts.purpleShipProjectilesPool; i++){
 			GameObject proj = (GameObject)Instantiate(projectile, position,Quaternion.identity);
 			proj.AddComponent<PurpleProjectile>();
 			proj.GetComponent<ProjectileStats>().SetMyStats(ProjectileStats.ProjectileType.purple);

@@ -61,7 +61,7 @@ public class ShipManager : MonoBehaviour {
 		
 		// This evaluates to 19. lines and columns bound the quadrant ranges in CreateNewShip and
 		// the debug grid drawn in Update.
-		lines = (int)(9 + Mathf.Abs(-9)) + 1;
+		lines = (int)(Consts.maxY + Mathf.Abs(Consts.minY)) + 1;
 		columns = (int)(Consts.maxX + Mathf.Abs(Consts.minX)) + 1;
 		
 		matrix = new List<int>();
@@ -309,8 +309,8 @@ public class ShipManager : MonoBehaviour {
 		{
 		case GameType.Dificulty.easy:
 			{
-				int[] list = new int[3];
-				for (int i = 0; i < 3; i++)
+				int[] list = new int[Consts.easyNumberOfShips];
+				for (int i = 0; i < Consts.easyNumberOfShips; i++)
 				{
 					list[i] = index;
 				}
@@ -318,8 +318,8 @@ public class ShipManager : MonoBehaviour {
 			}
 		case GameType.Dificulty.medium:
 			{
-				int[] list = new int[6];
-				for (int i = 0; i < 6; i++)
+				int[] list = new int[Consts.mediumNumberOfShips];
+				for (int i = 0; i < Consts.mediumNumberOfShips; i++)
 				{
 					list[i] = index;
 				}
@@ -327,8 +327,8 @@ public class ShipManager : MonoBehaviour {
 			}
 		case GameType.Dificulty.hard:
 			{
-				int[] list = new int[9];
-				for (int i = 0; i < 9; i++)
+				int[] list = new int[Consts.hardNumberOfShips];
+				for (int i = 0; i < Consts.hardNumberOfShips; i++)
 				{
 					list[i] = index;
 				}
@@ -379,15 +379,15 @@ public class ShipManager : MonoBehaviour {
 		switch (GameType.instance.gameDificulty)
 		{
 		case GameType.Dificulty.easy:
-			counter = 3;
+			counter = Consts.easyNumberOfShips;
 			break;
 		
 			case GameType.Dificulty.medium:
-			counter = 6;
+			counter = Consts.mediumNumberOfShips;
 			break;
 			
 			case GameType.Dificulty.hard:
-			counter = 9;
+			counter = Consts.hardNumberOfShips;
 			break;
 		}
 		

@@ -61,7 +61,7 @@ public class ShipStats : MonoBehaviour {
 		
 		// Three bonuses per ship. Die takes one from the front of the list each time, so more than
 		// three drops before any come back through ReaddBonusInPool would index an empty list.
-		for(int i=0;i<3;i++){
+		for(int i=0;i<Consts.maxShipBonusPool;i++){
 			newBonus = Instantiate(bonus,farAway,Quaternion.identity) as GameObject;
 			newBonus.SetActive(false);
 			newBonus.transform.parent = myFolder.transform;
@@ -87,19 +87,19 @@ public class ShipStats : MonoBehaviour {
 		myType=type;
 		switch(type){		
 			case ShipType.blue:
-				maxHp=2;
+				maxHp=Consts.blueShipMaxHp;
 				break;
 			case ShipType.green:
-				maxHp=3;
+				maxHp=Consts.greenShipMaxHp;
 				break;
 			case ShipType.purple:
-				maxHp=2;
+				maxHp=Consts.purpleShipMaxHp;
 				break;
 			case ShipType.yellow:
-				maxHp=2;
+				maxHp=Consts.yellowShipMaxHp;
 				break;
 			case ShipType.brown:
-				maxHp=2;
+				maxHp=Consts.brownShipMaxHp;
 				break;
 		}
 		ChangeSpriteByTheme(currentTheme);
@@ -123,7 +123,7 @@ public class ShipStats : MonoBehaviour {
 
 		// Random.Range with ints excludes the upper bound. 1..99 gives 50 of 99 values, slightly
 		// over half, and 1..9 splits 3/3/3 into plusHp, minusHp and shield.
-		if(Random.Range(1,100)<=50){
+		if(Random.Range(1,100)<=Consts.percentToDropBonus){
 			int bonusRand = Random.Range(1,10);
 			if( bonusRand<=3 ){
 				myBonuses[0].SetActive(true);

@@ -119,12 +119,12 @@ public class SingleJoystickMovement : MonoBehaviour {
 		}
 		
 		if(up == true){
-			if(transform.position.y > 9){
+			if(transform.position.y > Consts.maxY){
 				direction.y = 0;
 			}
 		}
 		if(down == true){
-			if(transform.position.y < -9){
+			if(transform.position.y < Consts.minY){
 				direction.y = 0;
 			}
 		}

@@ -67,7 +67,7 @@ public class UILevels : MonoBehaviour
 		switch (GameType.instance.gameDificulty) {
 		case GameType.Dificulty.easy:
 				
-			if (level % 4 == 0) {
+			if (level % Consts.easyDificultyCheckPoint == 0) {
 				levelObject.GetComponent<LevelButtons> ().IsCheckPoint ();
 			}
 			else {
@@ -76,7 +76,7 @@ public class UILevels : MonoBehaviour
 			break;
 
 		case GameType.Dificulty.medium:
-			if (level % 3 == 0 && level > 0) {
+			if (level % Consts.mediumDificultyCheckPoint == 0 && level > 0) {
 				levelObject.GetComponent<LevelButtons> ().IsCheckPoint ();
 			}
 			else {
@@ -85,7 +85,7 @@ public class UILevels : MonoBehaviour
 			break;
 
 		case GameType.Dificulty.hard:
-			if (level % 2 == 0) {
+			if (level % Consts.hardDificultyCheckPoint == 0) {
 				levelObject.GetComponent<LevelButtons> ().IsCheckPoint ();
 			}
 			else {

@@ -16,7 +16,7 @@ public class YellowProjectile : MonoBehaviour
 	/// <summary>
 	/// Static, so every yellow projectile uses the same speed, set per difficulty: 10, 12 or 14.
 	/// </summary>
-	public static float movementSpeed = 10.0f;
+	public static float movementSpeed = Consts.easySpeedYellowProjectile;
 	
 	public float lifeTime = 4.0f;
 	
@@ -33,20 +33,20 @@ public class YellowProjectile : MonoBehaviour
 		switch (GameType.instance.gameDificulty) 
 		{
 		case GameType.Dificulty.easy:
-			movementSpeed = 10.0f;
+			movementSpeed = Consts.easySpeedYellowProjectile;
 			break;
 		case GameType.Dificulty.medium:
-			movementSpeed = 12;
+			movementSpeed = Consts.mediumSpeedYellowProjectile;
 			break;
 		case GameType.Dificulty.hard:
-			movementSpeed = 14;
+			movementSpeed = Consts.hardSpeedYellowProjectile;
 			break;
 		}
 	}
 	
 	public void Reset ()
 	{
-		movementSpeed = 10.0f;
+		movementSpeed = Consts.easySpeedYellowProjectile;
 		lifeTime = 4.0f;
 		
 		SetSpeed();

@@ -32,9 +32,9 @@ public class YellowShip : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		speed = 4;
+		speed = Consts.yellowShipSpeed;
 		coolDown  = 5;
-		coolDown2 = 5;
+		coolDown2 = Consts.yellowShipCoolDown2;
 		// First volley comes after 1 second instead of the full 5.
 		currentCoolDown = 1;
 		currentCoolDown2 = coolDown2;
@@ -74,7 +74,7 @@ public class YellowShip : MonoBehaviour {
 		GameObject holder = new GameObject("Z_My Projectiles");
 		holder.transform.parent = transform.parent;
 		
-		for(int i = 0; i < 4; i++){
+		for(int i = 0; i < Consts.yellowShipProjectilesPool; i++){
 			GameObject proj = (GameObject)Instantiate(projectile, position,Quaternion.identity);
 			proj.AddComponent<YellowProjectile>();
 			proj.GetComponent<ProjectileStats>().SetMyStats(ProjectileStats.ProjectileType.yellow);
@@ -84,7 +84,7 @@ public class YellowShip : MonoBehaviour {
 			proj.GetComponent<ProjectileStats>().MyParent = this.gameObject;
 		}
 
-		for(int i = 0; i < 5; i++){
+		for(int i = 0; i < Consts.yellowShipProjectilesPool2; i++){
 			GameObject proj = (GameObject)Instantiate(projectile, position,Quaternion.identity);
 			proj.AddComponent<BlueProjectile>();
 			proj.GetComponent<ProjectileStats>().SetMyStats(ProjectileStats.ProjectileType.blue);
