@@ -23,7 +23,7 @@ public class AspectRatioManager : MonoBehaviour {
 	void Start () {
 
 		// Width / height rounded to two places; 1920x1080 gives 1.78.
-		aspectRatio = (float)System.Math.Round((double)(((float)Screen.width) / ((float)Screen.height)),2);
+		aspectRatio = (float)System.Math.Round(Screen.width / (float)Screen.height, 2);
 		debug.text = aspectRatio.ToString();
 		SetUI();
 

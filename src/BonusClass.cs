@@ -138,7 +138,7 @@ public class BonusClass : MonoBehaviour {
 
 		// A shield leaves almost at once; the others wait 0.85 seconds so their active animation
 		// can play.
-		bool shield = bonusType == BonusType.shield ? true : false;
+		bool shield = bonusType == BonusType.shield;
 		StartCoroutine(WaitForAnimation(shield));
 	}
 	

@@ -129,9 +129,7 @@ public class BrownShip : MonoBehaviour {
 	}
 
 	public Vector3 GetNewPosition(){
-			Vector3 newPosition = new Vector3(0,0,-10);
-		newPosition = ShipManager.instance.GetRandomPosition();
-		return newPosition;
+		return ShipManager.instance.GetRandomPosition();
 	}
 
 	/// <summary>

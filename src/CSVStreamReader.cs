@@ -57,10 +57,7 @@ public class CSVStreamReader : MonoBehaviour {
 	/// </summary>
 	public void SetData()
 	{
-		string path;
-		path = Application.streamingAssetsPath;
-
-		StartCoroutine (GetFile(path));
+		StartCoroutine (GetFile(Application.streamingAssetsPath));
 	}
 
 	private bool ReadRows(string data)
@@ -87,7 +84,7 @@ public class CSVStreamReader : MonoBehaviour {
 	{
 		foreach (string row in allRows) {
 			string[] splittedRow = row.Split(',');
-			if(splittedRow[0].ToString() == firstField)
+			if(splittedRow[0] == firstField)
 				return splittedRow;
 		}
 		return null;
@@ -132,8 +129,7 @@ public class CSVStreamReader : MonoBehaviour {
 		if (column == null || index >= column.Length) {
 			return 0.0f;
 		}
-		bool success = false;
-		success = float.TryParse (column [index], NumberStyles.Float, CultureInfo.InvariantCulture, out param);
+		bool success = float.TryParse (column [index], NumberStyles.Float, CultureInfo.InvariantCulture, out param);
 		if (success) {
 			return param;
 		} else {

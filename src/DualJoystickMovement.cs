@@ -101,8 +101,6 @@ public class DualJoystickMovement : MonoBehaviour {
 		}
 	}
 	
-	private int i;
-	
 	// Update is called once per frame
 	void Update (){
 		
@@ -129,25 +127,17 @@ public class DualJoystickMovement : MonoBehaviour {
 			direction.y = 0;
 		}
 		
-		for (i = 0; i <= 0; i++){
-			if(rightLeftJoystick.JoystickValue.x > 0.01f){
-				Right();
-			}
-			else if(rightLeftJoystick.JoystickValue.x < -0.01f){
-				 Left();
-			}
-			else{
-			}
+		if(rightLeftJoystick.JoystickValue.x > 0.01f){
+			Right();
 		}
-		for (i = 0; i <= 0; i++){
-			if(upDownJoystick.JoystickValue.y > 0.01f){
-				Up();
-			}
-			else if(upDownJoystick.JoystickValue.y < -0.01f){
-				Down();
-			}
-			else{
-			}
+		else if(rightLeftJoystick.JoystickValue.x < -0.01f){
+			 Left();
+		}
+		if(upDownJoystick.JoystickValue.y > 0.01f){
+			Up();
+		}
+		else if(upDownJoystick.JoystickValue.y < -0.01f){
+			Down();
 		}
 		
 		// Movement stops at y = ±9 and at Consts.minX/maxX, but only on the axis pushing outward.

@@ -31,8 +31,7 @@ public class HighScoresManager : MonoBehaviour {
 			}
 		}
 		else{
-			string[] split = new string[]{string.Empty, "0"};
-			if(score > int.Parse(split[1])){
+			if(score > 0){
 				return true;
 			}
 		}

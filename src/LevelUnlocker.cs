@@ -69,13 +69,13 @@ public class LevelUnlocker : MonoBehaviour {
 			
 			if(PlayerPrefs.HasKey(easyLevel)){
 				// Only a stored 1 counts as unlocked. 0 and -1 both read as locked.
-				easyLevels[i] = (PlayerPrefs.GetInt(easyLevel) == 1)? true : false;
+				easyLevels[i] = PlayerPrefs.GetInt(easyLevel) == 1;
 			}
 			if(PlayerPrefs.HasKey(mediumLevel)){
-				mediumLevels[i] = (PlayerPrefs.GetInt(mediumLevel) == 1)? true : false;
+				mediumLevels[i] = PlayerPrefs.GetInt(mediumLevel) == 1;
 			}
 			if(PlayerPrefs.HasKey(hardLevel)){
-				hardLevels[i] = (PlayerPrefs.GetInt(hardLevel) == 1)? true : false;
+				hardLevels[i] = PlayerPrefs.GetInt(hardLevel) == 1;
 			}
 			
 			if(PlayerPrefs.HasKey(eStars)){
