@@ -111,7 +111,7 @@ public class LevelUnlocker : MonoBehaviour {
 		string hStars = "HLevelStars";
 		
 		int elLength = easyLevel.Length;
-		int ecLength = eStars.Length;
+		int esLength = eStars.Length;
 		
 		for(int i = 0; i < 29; i++){
 			
@@ -143,9 +143,9 @@ public class LevelUnlocker : MonoBehaviour {
 			mediumLevel = mediumLevel.Remove(elLength);
 			hardLevel = hardLevel.Remove(elLength);
 			
-			eStars = eStars.Remove(ecLength);
-			mStars = mStars.Remove(ecLength);
-			hStars = hStars.Remove(ecLength);
+			eStars = eStars.Remove(esLength);
+			mStars = mStars.Remove(esLength);
+			hStars = hStars.Remove(esLength);
 		}
 	}
 	

@@ -62,7 +62,7 @@ public class MainMenu : MonoBehaviour
 
 	public void SetGameTitle ()
 	{
-		// The lite version shows the free title and the buy button. The full version hides both.
+		// The demo version shows the free title and the buy button. The full version hides both.
 		if (GameType.instance.currentGameVersion == GameType.GameVersion.demo) {
 			gameTitleFull.SetActive (false);
 			gameTitleFree.SetActive (true);
@@ -133,7 +133,7 @@ public class MainMenu : MonoBehaviour
 
 	public void SurvivalClick ()
 	{
-		// In the lite version, survival needs the "survival" key. Without it, the info label fades
+		// In the demo version, survival needs the "survival" key. Without it, the info label fades
 		// in and out instead. Survival always runs on hard.
 		if (GameType.instance.currentGameVersion == GameType.GameVersion.demo) {
 			if (PlayerPrefs.HasKey ("survival")) {

@@ -148,21 +148,21 @@ public class PurpleShip : MonoBehaviour, IShip {
 		
 		// Ring centre is offset by half the scale. With scale 1 at (0,0) the centre is (-0.5,-0.5)
 		// and the radius is 3.
-		float spawnPointX = transform.position.x - (transform.localScale.x/2) ;
-		float spawnPointY = transform.position.y - (transform.localScale.y/2) ;
+		float centerX = transform.position.x - (transform.localScale.x/2) ;
+		float centerY = transform.position.y - (transform.localScale.y/2) ;
 		
-		float xOffset = (transform.localScale.x * 3) ;
+		float radius = (transform.localScale.x * 3) ;
 		
 		float theta = 360; 
 		
-		float outsideValues = 6;
+		float numToSpawn = 6;
 		
 		// Six spawn points 60 degrees apart; i = 0 gives angle 0 and i = 3 gives 180. Each shot
 		// takes the pool's first entry, so the pool must hold at least six here.
-		for(int i = 0; i < outsideValues; i++){
+		for(int i = 0; i < numToSpawn; i++){
 			
-			float x = spawnPointX + xOffset *  Mathf.Cos(theta * i /outsideValues * Mathf.Deg2Rad);
-			float y = spawnPointY + xOffset * Mathf.Sin(theta * i /outsideValues * Mathf.Deg2Rad);
+			float x = centerX + radius *  Mathf.Cos(theta * i /numToSpawn * Mathf.Deg2Rad);
+			float y = centerY + radius * Mathf.Sin(theta * i /numToSpawn * Mathf.Deg2Rad);
 			
 			Vector3 spawnPoint = new Vector3(x, y, transform.position.z);
 			// Direction points from the ship outward through its spawn point, so the ring spreads

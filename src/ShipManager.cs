@@ -122,22 +122,22 @@ public class ShipManager : MonoBehaviour {
 		Vector3 hidePos = new Vector3(-100, 0, 0);
 		
 		GameObject shipsPool = new GameObject("Ships Pool");
-		GameObject BSPool = new GameObject("Blue Ships Pool");
-		GameObject BroS = new GameObject("Brown Ships Pool");
-		GameObject GS = new GameObject("Green Ships Pool");
-		GameObject PS = new GameObject("Purple Ships Pool");
-		GameObject YS = new GameObject("Yellow Ships Pool");
-		YS.transform.parent = shipsPool.transform;
+		GameObject bluePool = new GameObject("Blue Ships Pool");
+		GameObject brownPool = new GameObject("Brown Ships Pool");
+		GameObject greenPool = new GameObject("Green Ships Pool");
+		GameObject purplePool = new GameObject("Purple Ships Pool");
+		GameObject yellowPool = new GameObject("Yellow Ships Pool");
+		yellowPool.transform.parent = shipsPool.transform;
 		
-		PS.transform.parent = shipsPool.transform;
+		purplePool.transform.parent = shipsPool.transform;
 		
-		GS.transform.parent = shipsPool.transform;
+		greenPool.transform.parent = shipsPool.transform;
 		
-		BroS.transform.parent = shipsPool.transform;
+		brownPool.transform.parent = shipsPool.transform;
 		
-		BSPool.transform.parent = shipsPool.transform;
+		bluePool.transform.parent = shipsPool.transform;
 		
-		GameObject newShip;
+		GameObject newBlueShip;
 		
 		GameObject newGreenShip;
 		
@@ -163,11 +163,11 @@ public class ShipManager : MonoBehaviour {
 		{
 			// Ships are parked at x = -100 and deactivated until they are drawn from a pool. The
 			// colour behaviour is added to child 0, and CreateNewShip looks it up there.
-			newShip = (GameObject)Instantiate(ship, hidePos, Quaternion.identity);
-			newShip.transform.GetChild(0).gameObject.AddComponent<BlueShip>();
-			BlueShipsPool.Add(newShip);
-			newShip.transform.parent = BSPool.transform;
-			newShip.SetActive(false);
+			newBlueShip = (GameObject)Instantiate(ship, hidePos, Quaternion.identity);
+			newBlueShip.transform.GetChild(0).gameObject.AddComponent<BlueShip>();
+			BlueShipsPool.Add(newBlueShip);
+			newBlueShip.transform.parent = bluePool.transform;
+			newBlueShip.SetActive(false);
 			
 			
 			
@@ -175,28 +175,28 @@ public class ShipManager : MonoBehaviour {
 			newBrownShip = (GameObject)Instantiate(ship, hidePos, Quaternion.identity);
 			newBrownShip.transform.GetChild(0).gameObject.AddComponent<BrownShip>();
 			BrownShipsPool.Add(newBrownShip);
-			newBrownShip.transform.parent = BroS.transform;
+			newBrownShip.transform.parent = brownPool.transform;
 			newBrownShip.SetActive(false);
 			
 			
 			newGreenShip = (GameObject)Instantiate(ship, hidePos, Quaternion.identity);
 			newGreenShip.transform.GetChild(0).gameObject.AddComponent<GreenShip>();
 			GreenShipsPool.Add(newGreenShip);
-			newGreenShip.transform.parent = GS.transform;
+			newGreenShip.transform.parent = greenPool.transform;
 			newGreenShip.SetActive(false);
 			
 			
 			newPurpleShip = (GameObject)Instantiate(ship, hidePos, Quaternion.identity);
 			newPurpleShip.transform.GetChild(0).gameObject.AddComponent<PurpleShip>();
 			PurpleShipsPool.Add(newPurpleShip);
-			newPurpleShip.transform.parent = PS.transform;
+			newPurpleShip.transform.parent = purplePool.transform;
 			newPurpleShip.SetActive(false);
 			
 			
 			newYellowShip = (GameObject)Instantiate(ship, hidePos, Quaternion.identity);
 			newYellowShip.transform.GetChild(0).gameObject.AddComponent<YellowShip>();
 			YellowShipsPool.Add(newYellowShip);
-			newYellowShip.transform.parent = YS.transform;
+			newYellowShip.transform.parent = yellowPool.transform;
 			newYellowShip.SetActive(false);
 		}
 	}
@@ -974,16 +974,16 @@ public class ShipManager : MonoBehaviour {
 				pos.z = 0;
 				return pos;
 		}
-		int xRand = Random.Range(0, matrix.Count);
+		int cellIndex = Random.Range(0, matrix.Count);
 		
 		// z carries the index into matrix, not the cell value, because RegisterPosition removes by
 		// index. The slot must be freed before matrix changes again, or the index will point at
 		// another cell.
-		pos.z = xRand;
+		pos.z = cellIndex;
 		
 		// Each matrix value encodes a grid cell as line * 17 + column. Example: 40 gives line 2,
 		// column 6, which maps to world position (-4, -2).
-		int yCoords = matrix[xRand] / 17;
+		int yCoords = matrix[cellIndex] / 17;
 		
 		int xCoords = 0;
 		
@@ -992,11 +992,11 @@ public class ShipManager : MonoBehaviour {
 		// modulo.
 		if (yCoords == 0)
 		{
-			xCoords = matrix[xRand];
+			xCoords = matrix[cellIndex];
 		}
 		else
 		{
-			xCoords = matrix[xRand] % 17;
+			xCoords = matrix[cellIndex] % 17;
 		}
 		
 		int column = xCoords;
@@ -1013,11 +1013,11 @@ public class ShipManager : MonoBehaviour {
 		return pos;
 	}
 	
-	public void RegisterPosition(int x)
+	public void RegisterPosition(int index)
 	{
-		if (x >= 0 && x < matrix.Count)
+		if (index >= 0 && index < matrix.Count)
 		{
-			matrix.RemoveAt(x);
+			matrix.RemoveAt(index);
 		}
 	}
 	
