@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs of the game scene (1), each started as a player would from the menu.
+/// What the player does in the game scene (1), each started as a player would from the menu.
 /// </summary>
 public class GameTests : Play {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs of the menu scene (0) and the tutorial scene (2).
+/// What the player does in the menu scene (0) and the tutorial scene (2).
 /// </summary>
 public class MenuTests : Play {
 

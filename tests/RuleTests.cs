@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on, related cases grouped.
+/// The rules the game rests on, related cases grouped.
 /// </summary>
 public class RuleTests : Play {
 
