@@ -116,7 +116,7 @@ public class Consts {
 	public const int hardNumberOfShips = 9;
 	public const int initialMultiplier = 3;
 	public const int levelChanger = 4;
-	public const int maxShipsPoolNumber = 20;
+	public const int maxShipsPoolNumber = 27;
 	public const int maxShipBonusPool = 3;
 	public const int bigDamage = 25;
 

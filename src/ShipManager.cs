@@ -151,7 +151,7 @@ public class ShipManager : MonoBehaviour {
 		// Each colour pool gets 27 ships, as many as a hard pattern holds of one colour, or 108 in
 		// survival mode. CreateNewShip takes element 0 without checking the count, so a pattern
 		// must never ask for more ships of one colour than its pool holds.
-		int ships = 27;
+		int ships = Consts.maxShipsPoolNumber;
 		
 		if (GameType.instance.gameType == GameType.GamePlayType.survival)
 		{
